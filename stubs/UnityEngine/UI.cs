@@ -1,0 +1,25 @@
+// Stand-in for the Unity engine: the UI Text and Image components, holding what they would show.
+namespace UnityEngine
+{
+    public enum FontStyle
+    {
+        Normal,
+        Bold,
+        Italic
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Component
+    {
+        public string text = "";
+        public FontStyle fontStyle;
+        public Color color = Color.white;
+    }
+
+    public class Image : Component
+    {
+        public Sprite sprite;
+    }
+}
