@@ -6,8 +6,15 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        private string objectName;
         internal bool destroyed;
+
+        /// <summary>A component's name is its object's.</summary>
+        public string name
+        {
+            get => this is Component component ? component.gameObject.objectName : objectName;
+            set => objectName = value;
+        }
 
         /// <summary>A destroyed object converts to false, as in the engine.</summary>
         public static implicit operator bool(Object o)

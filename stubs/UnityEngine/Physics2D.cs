@@ -125,6 +125,7 @@ namespace UnityEngine
                 if (component is Rigidbody2D body && !body.destroyed && body.gameObject.activeInHierarchy)
                 {
                     body.velocity.y += gravity * body.gravityScale * Engine.deltaTime;
+                    Separate(body, colliders);
                     Move(body, colliders, 0);
                     Move(body, colliders, 1);
                 }
@@ -190,6 +191,24 @@ namespace UnityEngine
         private static float Gap(Collider2D a, Collider2D b, int axis)
         {
             return Math.Max(a.Min(axis), b.Min(axis)) - Math.Min(a.Max(axis), b.Max(axis));
+        }
+
+        /// <summary>Pushes the body out of the solid colliders it was put into, along the shorter way.</summary>
+        private static void Separate(Rigidbody2D body, List<Collider2D> colliders)
+        {
+            foreach (Collider2D mine in colliders)
+            {
+                foreach (Collider2D other in colliders)
+                {
+                    if (mine.isTrigger || other.isTrigger || mine.attachedRigidbody != body || other.attachedRigidbody == body || Gap(mine, other, 0) > -skin || Gap(mine, other, 1) > -skin)
+                    {
+                        continue;
+                    }
+                    int axis = Gap(mine, other, 0) > Gap(mine, other, 1) ? 0 : 1;
+                    float push = mine.Max(axis) + mine.Min(axis) < other.Max(axis) + other.Min(axis) ? other.Min(axis) - mine.Max(axis) : other.Max(axis) - mine.Min(axis);
+                    body.transform.position += axis == 0 ? new Vector3(push, 0, 0) : new Vector3(0, push, 0);
+                }
+            }
         }
 
         /// <summary>Moves the body along one axis, stopping at the first solid collider in the way.</summary>
