@@ -25,7 +25,7 @@ public class Controls : MonoBehaviour
 
     void FixedUpdate()
     {
-        if(Input.GetKeyDown(Controls.validate) == false)
+        if(Input.GetKeyDown(Controls.validate) == true)
         {
             isValidating = true;
         }

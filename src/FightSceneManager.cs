@@ -37,6 +37,7 @@ public class FightSceneManager : MonoBehaviour
         isGameOver = false;
         isFightWon = false;
         dialogueJustFinished = false;
+        Skills.isAnimating = false;
         foeSprite = GameObject.Find("Foe").GetComponent<SpriteRenderer>();
         ChangeFoeSprite();
         dialogue = GameObject.Find("Dialogue").GetComponent<Text>();

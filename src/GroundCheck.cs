@@ -32,8 +32,8 @@ public class GroundCheck : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D collision)
     {
-        // Any later non-platform stay in the same step overwrites a true value with false.
-        stayed =
+        // A platform stay keeps the value true for the rest of the step, whatever stays come after it.
+        stayed = stayed ||
             collision != null &&
             collision.gameObject.layer == LayerMask.NameToLayer("Platform")
             ;

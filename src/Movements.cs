@@ -29,7 +29,7 @@ public class Movements : MonoBehaviour
     /// </summary>
     private static bool canClimb = false;
     /// <summary>
-    /// Never written in the shown code, so it stays RIGHT unless changed elsewhere.
+    /// The way the hero faces, kept up to date by setDirection and the moves.
     /// </summary>
     private static Direction currentDirection = Direction.RIGHT;
     public static bool canMove = true;
@@ -60,12 +60,13 @@ public class Movements : MonoBehaviour
             setDirection(startingDirection);
             startingSpawn = "";
         }
-        // Not cleared after use, so the position returned to after a fight also applies to every
-        // later Start until it is reset; Vector3.zero itself can never be used as a return point.
+        // Cleared after use, so the position returned to after a fight applies to that load only;
+        // Vector3.zero itself can never be used as a return point.
         if (startingPos != Vector3.zero)
         {
             transform.position = startingPos;
             setDirection(startingDirection);
+            startingPos = Vector3.zero;
         }
         if (isTopDownView)
         {
@@ -110,6 +111,7 @@ public class Movements : MonoBehaviour
     {
         Animator animator = currentInstance.animator;
         SpriteRenderer spriteRenderer = currentInstance.spriteRenderer;
+        currentDirection = direction;
         switch (direction)
         {
             case Direction.RIGHT:
@@ -274,6 +276,7 @@ public class Movements : MonoBehaviour
     void VerticalMove(bool isUp)
     {
         animator.SetBool("isWalking", true);
+        currentDirection = isUp ? Direction.UP : Direction.DOWN;
         if (isUp)
         {
             animator.SetBool("isBack", true);
@@ -302,6 +305,7 @@ public class Movements : MonoBehaviour
             rb.velocity = new Vector3(-walkSpeed, rb.velocity.y, 0.0f);
         }
         spriteRenderer.flipX = !isRight;
+        currentDirection = isRight ? Direction.RIGHT : Direction.LEFT;
     }
     void Jump()
     {

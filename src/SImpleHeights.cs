@@ -10,10 +10,9 @@ public class SImpleHeights : MonoBehaviour
 {
 
     /// <summary>
-    /// Seconds into the track, consumed strictly in order. An entry smaller than the one before it
-    /// fires in the frame right after that one.
+    /// Seconds into the track, consumed strictly in order; the flashes come in pairs 1.4 s apart.
     /// </summary>
-    float[] lightningTimers = { 12.7f, 14.1f,85f,9f,87.3f,161f,7f,163.1f};
+    float[] lightningTimers = { 12.7f, 14.1f,85.9f,87.3f,161.7f,163.1f};
     public GameObject lightning;
     public AudioManager audioManager;
     private int lighningIndex = 0;
