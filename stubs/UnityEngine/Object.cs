@@ -13,7 +13,17 @@ namespace UnityEngine
         public string name
         {
             get => this is Component component ? component.gameObject.objectName : objectName;
-            set => objectName = value;
+            set
+            {
+                if (this is Component component)
+                {
+                    component.gameObject.objectName = value;
+                }
+                else
+                {
+                    objectName = value;
+                }
+            }
         }
 
         /// <summary>A destroyed object converts to false, as in the engine.</summary>
