@@ -102,10 +102,8 @@ public static class Program
             changes.Add(at + "log: " + logLine);
         }
 
-        HashSet<GameObject> seen = new HashSet<GameObject>();
         foreach (GameObject gameObject in Engine.sceneObjects)
         {
-            seen.Add(gameObject);
             if (actives.TryGetValue(gameObject, out bool wasActive) && wasActive != gameObject.activeSelf)
             {
                 changes.Add(at + (gameObject.activeSelf ? "on: " : "off: ") + gameObject.name);
@@ -130,13 +128,6 @@ public static class Program
             if (image != null)
             {
                 images[image] = image.sprite;
-            }
-        }
-        foreach (GameObject gone in new List<GameObject>(actives.Keys))
-        {
-            if (!seen.Contains(gone))
-            {
-                actives.Remove(gone);
             }
         }
     }

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Backspace = 8,
         Return = 13,
         Space = 32,

@@ -4,7 +4,6 @@ namespace UnityEngine
     public enum FontStyle
     {
         Normal,
-        Bold,
         Italic
     }
 }
