@@ -263,6 +263,9 @@ public static class Scenes
         SImpleHeights storm = Make("Storm", 0, 0).AddComponent<SImpleHeights>();
         storm.lightning = lightning;
         storm.audioManager = music;
+        Foe("vegetable seller", 1.5f, 0.4f);
+        Foe("clairvoyant", 3, 0.4f);
+        Foe("butcher", 4.5f, 0.4f);
     }
 
     static void Fight()
