@@ -47,6 +47,8 @@ public class DialogueDisplayer : MonoBehaviour
     private void Start()
     {
         dialogueDisplayer = this;
+        // The delay that clears isDisplaying dies with the previous scene's instance.
+        isDisplaying = false;
         
         MushiTextBox = Resources.Load<Sprite>("Sprites/Dialogues/MushiTextBox");
         KabutoTextBox = Resources.Load<Sprite>("Sprites/Dialogues/KabutoTextBox");

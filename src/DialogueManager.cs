@@ -74,6 +74,13 @@ public class DialogueManager : MonoBehaviour
             return;
         }
 
+        // DisplayDialogue ignores the request while another dialogue is displayed; the name is
+        // then kept active, so it can be shown later.
+        if (DialogueDisplayer.isDisplaying == true)
+        {
+            return;
+        }
+
         DialogueDisplayer.DisplayDialogue(dialogueName, completedDialogueCallback);
 
         // Si l'option displayOnce est active et que le dialogue est affiché, on le rajoute à la liste de désactivation

@@ -39,6 +39,10 @@ public class JobTests : Play
         Assert.Equal("Mushi", Find("Face").GetComponent<Image>().sprite.name);
         Hold(10, KeyCode.RightArrow);
         Assert.Equal(0, Hero.x, 3);
+        DialogueManager streetTalk = Find("Intro talk").AddComponent<DialogueManager>();
+        streetTalk.dialogueName = "Go To Rich-District";
+        streetTalk.displayOnce = true;
+        streetTalk.StartDialogue();
 
         Press(KeyCode.Return);
         Assert.StartsWith("Je suis bien chez moi", TextOf("Text"));
@@ -60,6 +64,8 @@ public class JobTests : Play
 
         Load("Cave");
         Assert.Null(Find("Text"));
+        Load("Market");
+        Assert.Equal("Bon, on va où ?", TextOf("Text"));
     }
 
     [Fact]
