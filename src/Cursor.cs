@@ -181,7 +181,7 @@ public class Cursor : MonoBehaviour
 			{
                 // Subtracting 48 turns the last digit character into its value, e.g. "Dropdown3"
                 // becomes slot 3 and the new key "Dropdown2".
-                position = "Dropdown" + ((int)(position[position.Length - 1] - 48 - 1)).ToString();
+                position = "Dropdown" + (position[position.Length - 1] - 48 - 1).ToString();
                 transform.position = positions[position];
             }
         }
@@ -200,14 +200,14 @@ public class Cursor : MonoBehaviour
             }
             else
             {
-                position = "Dropdown" + ((int)(position[position.Length - 1] - 48 + 1)).ToString();
+                position = "Dropdown" + (position[position.Length - 1] - 48 + 1).ToString();
                 transform.position = positions[position];
             }
         }
 
         // Slot value minus 1 is the offset in the window, so this is the index of the top visible
         // entry; the up arrow shows when anything lies above it.
-        if (dropDownIndex - ((int)(position[position.Length - 1] - 48 - 1)) > 0)
+        if (dropDownIndex - (position[position.Length - 1] - 48 - 1) > 0)
 		{
             dropDownArrows[0].SetActive(true);
         }
@@ -218,7 +218,7 @@ public class Cursor : MonoBehaviour
 
         // The down arrow shows when more than three entries remain from the top visible one, e.g.
         // top 1 of 5 entries: 1 < 2.
-        if (dropDownIndex - ((int)(position[position.Length - 1] - 48 - 1)) < dropDownContent.Count - 3)
+        if (dropDownIndex - (position[position.Length - 1] - 48 - 1) < dropDownContent.Count - 3)
         {
             dropDownArrows[1].SetActive(true);
         }

@@ -161,7 +161,7 @@ public class Skills : MonoBehaviour
     static void Feint()
     {
         // With precision 1 the multiplier is 5; with precision 0 it is 25.
-        foe.takeDamages(Player.players["Kabuto"].attack * (int)(5 + 20 * (1 - foe.precision)));
+        foe.takeDamages(Player.players["Kabuto"].attack * (5 + 20 * (1 - foe.precision)));
     }
 
     static void ratPack()
