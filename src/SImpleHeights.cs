@@ -15,7 +15,7 @@ public class SImpleHeights : MonoBehaviour
     float[] lightningTimers = { 12.7f, 14.1f,85.9f,87.3f,161.7f,163.1f};
     public GameObject lightning;
     public AudioManager audioManager;
-    private int lighningIndex = 0;
+    private int lightningIndex = 0;
     void Start()
     {
         audioManager.Play("Simple Heights");
@@ -24,10 +24,10 @@ public class SImpleHeights : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(lighningIndex < lightningTimers.Length && audioManager.GetTimer("Simple Heights") > lightningTimers[lighningIndex])
+        if(lightningIndex < lightningTimers.Length && audioManager.GetTimer("Simple Heights") > lightningTimers[lightningIndex])
         {
             StartCoroutine(Lightning());
-            lighningIndex++;
+            lightningIndex++;
         }
     }
 

@@ -168,7 +168,7 @@ public class Skills : MonoBehaviour
     {
         // Random.Range with ints excludes the upper bound: 1 to 4 bites.
         int nbBites = Random.Range(1, 5);
-        for (int expandedPlayer = 0; expandedPlayer < nbBites; expandedPlayer++)
+        for (int bite = 0; bite < nbBites; bite++)
         {
             foe.takeDamages(Player.players["Kabuto"].attack * 5);
         }
