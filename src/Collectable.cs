@@ -31,9 +31,8 @@ public class Collectable : MonoBehaviour
 	{
         gameObject.SetActive(false);
         isCollected.Add(gameObject.name);
-        string name = gameObject.name;
         // Picked-up items are usable by Kabuto only.
-        Items.AddItem(new Item(name, new List<string>{ "Kabuto" } ));
+        Items.AddItem(new Item(gameObject.name, new List<string>{ "Kabuto" } ));
     }
 
     bool canCollect;

@@ -344,7 +344,7 @@ public class Cursor : MonoBehaviour
     void foeTurn()
 	{
         var skills = Skills.skills[foe.foeName];
-        Skills.Use(Skills.skills[foe.foeName][Random.Range(0, skills.Count)], null, null);
+        Skills.Use(skills[Random.Range(0, skills.Count)], null, null);
         playerIndex = 0;
         // The bound check stops at the last hero, who is then shown even at 0 hp; game over is
         // detected elsewhere.

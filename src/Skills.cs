@@ -129,8 +129,8 @@ public class Skills : MonoBehaviour
     static void Belittling()
     {
         foe.isBelittled = true;
-        // A seduced foe loses a third of its defense instead of a quarter: 5 becomes 3 rather than
-        // 3 as well, but 10 becomes 6 rather than 7.
+        // A seduced foe loses a third of its defense instead of a quarter: 5 becomes 3 either way,
+        // but 10 becomes 6 rather than 7.
         if(foe.isSeducted)
 		{
             foe.defense *= 2;
