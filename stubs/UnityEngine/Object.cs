@@ -53,9 +53,9 @@ namespace UnityEngine
         /// <summary>The first component of type T on an active scene object, or null.</summary>
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Component component in Engine.components)
+            foreach (Component component in Engine.Active())
             {
-                if (component is T found && !component.destroyed && component.gameObject.activeInHierarchy)
+                if (component is T found)
                 {
                     return found;
                 }

@@ -107,9 +107,9 @@ namespace UnityEngine
         private static List<Collider2D> Colliders()
         {
             List<Collider2D> colliders = new List<Collider2D>();
-            foreach (Component component in Engine.components)
+            foreach (Component component in Engine.Active())
             {
-                if (component is Collider2D collider && !collider.destroyed && collider.gameObject.activeInHierarchy)
+                if (component is Collider2D collider)
                 {
                     colliders.Add(collider);
                 }
@@ -120,9 +120,9 @@ namespace UnityEngine
         internal static void Step()
         {
             List<Collider2D> colliders = Colliders();
-            foreach (Component component in Engine.components.ToArray())
+            foreach (Component component in Engine.Active())
             {
-                if (component is Rigidbody2D body && !body.destroyed && body.gameObject.activeInHierarchy)
+                if (component is Rigidbody2D body)
                 {
                     body.velocity.y += gravity * body.gravityScale * Engine.deltaTime;
                     Separate(body, colliders);
